@@ -54,7 +54,7 @@ public class JobTests
 	// Waits for the last piece to land, and for the hook to come within 0.05 of x, then drops.
 	static float Drop(float x)
 	{
-		while (Game.fall == 0 || Math.Abs(Game.drak + Game.plus - x) > 0.05f)
+		for (int i = 0; i < 500 && (Game.fall == 0 || Math.Abs(Game.drak + Game.plus - x) > 0.05f); i++)
 		{
 			Host.Run("1");
 		}
