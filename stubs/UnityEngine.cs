@@ -163,10 +163,11 @@ namespace UnityEngine
 			foreach (BoxCollider2D box in GameObject.Shown<BoxCollider2D>())
 			{
 				Vector3 at = box.transform.position;
-				if (hit.collider == null && Math.Abs(origin.x - at.x) <= box.size.x / 2 && Math.Abs(origin.y - at.y) <= box.size.y / 2)
+				if (Math.Abs(origin.x - at.x) <= box.size.x / 2 && Math.Abs(origin.y - at.y) <= box.size.y / 2)
 				{
 					hit.collider = box;
 					hit.transform = box.transform;
+					return hit;
 				}
 			}
 			return hit;
