@@ -51,18 +51,13 @@ public class click : MonoBehaviour
 	public GameObject patroToSpawn;
 	public GameObject strechaToSpawn;
 	public GameObject bg;
-	public click() : base()
+	public click()
 	{
 		this.height = 2;
 		this.level = 1;
 		this.drak = 0.1f;
 		this.plus = 0.1f;
 		this.fall = 1;
-		return;
-	}
-	static click()
-	{
-		return;
 	}
 
 	public virtual void Start()
@@ -88,7 +83,6 @@ public class click : MonoBehaviour
 		}
 		this.bg.SetActive(true);
 		this.patro.SetActive(true);
-		return;
 	}
 
 	public virtual void Update()
@@ -240,11 +234,5 @@ public class click : MonoBehaviour
 				}
 			}
 		}
-		return;
-	}
-
-	public virtual void Main()
-	{
-		return;
 	}
 }

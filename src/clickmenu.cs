@@ -17,20 +17,14 @@ public class clickmenu : MonoBehaviour
 	public int height;
 	[NonSerialized]
 	public static int activeScene;
-	public clickmenu() : base()
+	public clickmenu()
 	{
 		this.height = Screen.height;
-		return;
-	}
-	static clickmenu()
-	{
-		return;
 	}
 
 	public virtual void Start()
 	{
 		activeScene = 0;
-		return;
 	}
 
 	public virtual void Update()
@@ -98,11 +92,5 @@ public class clickmenu : MonoBehaviour
 			}
 			this.kamera.transform.position = new Vector3((float) 0, this.posun / -this.height * 5.2f, (float) -10);
 		}
-		return;
-	}
-
-	public virtual void Main()
-	{
-		return;
 	}
 }

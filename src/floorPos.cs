@@ -14,18 +14,9 @@ public class floorPos : MonoBehaviour
 	public int aktscore;
 	[NonSerialized]
 	public static int fail;
-	public floorPos() : base()
-	{
-		return;
-	}
-	static floorPos()
-	{
-		return;
-	}
 
 	public virtual void Start()
 	{
-		return;
 	}
 
 	public virtual void Update()
@@ -53,11 +44,5 @@ public class floorPos : MonoBehaviour
 				fail = 1;
 			}
 		}
-		return;
-	}
-
-	public virtual void Main()
-	{
-		return;
 	}
 }
