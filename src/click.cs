@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine.Serialization;
-using Boo.Lang;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 [Serializable]
@@ -91,13 +89,13 @@ public class click : MonoBehaviour
 		// frame.
 		this.pausefix = 0;
 		this.drak = this.drak + this.plus;
-		this.drakobject.transform.position = new Vector3(this.drak, this.posun / 100, (float) -1);
+		this.drakobject.transform.position = new Vector3(this.drak, this.posun / 100, -1);
 		if (this.fall == 0)
 		{
 			this.posun = this.posun + 1f;
 			if (score < this.height - 1)
 			{
-				this.kamera.transform.position = new Vector3((float) 0, this.posun / 100, (float) -10);
+				this.kamera.transform.position = new Vector3(0, this.posun / 100, -10);
 			}
 			else
 			{
@@ -158,8 +156,8 @@ public class click : MonoBehaviour
 			}
 			// Pans the camera back down from the top of the tower.
 			this.godown = this.posun - 220;
-			MonoBehaviour.print((object) RuntimeServices.op_Addition("final score: ", (object) this.points));
-			PlayerPrefs.SetInt(RuntimeServices.op_Addition("level", (object) this.level), 1);
+			print("final score: " + this.points);
+			PlayerPrefs.SetInt("level" + this.level, 1);
 		}
 		if (this.waitForWin > 0)
 		{
@@ -167,14 +165,14 @@ public class click : MonoBehaviour
 		}
 		if (this.godown > 0)
 		{
-			this.kamera.transform.position = new Vector3((float) 0, this.godown / 100, (float) -10);
+			this.kamera.transform.position = new Vector3(0, this.godown / 100, -10);
 			this.godown = this.godown - 1;
 		}
 		// The hook reverses past x = ±2 and turns 180° so it faces the way it moves.
 		if (this.drak > 2 || this.drak < -2)
 		{
 			this.plus = -1 * this.plus;
-			this.drakobject.transform.Rotate(new Vector3((float) 0, (float) 180, (float) 0));
+			this.drakobject.transform.Rotate(new Vector3(0, 180, 0));
 		}
 		RaycastHit2D hit = default(RaycastHit2D);
 		if (Input.GetMouseButtonDown(0))

@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine.Serialization;
-using Boo.Lang;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 /// <summary>
@@ -90,7 +88,7 @@ public class clickmenu : MonoBehaviour
 			{
 				this.posun = -1960;
 			}
-			this.kamera.transform.position = new Vector3((float) 0, this.posun / -this.height * 5.2f, (float) -10);
+			this.kamera.transform.position = new Vector3(0, this.posun / -this.height * 5.2f, -10);
 		}
 	}
 }

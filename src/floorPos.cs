@@ -1,7 +1,5 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine.Serialization;
-using Boo.Lang;
 using UnityEngine;
 using System.Runtime.CompilerServices;
 /// <summary>
